@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InExitModeTriggerCallback : StateMachineBehaviour
+{
+
+
+    override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        GUIController.Instance.CallbackAfterClosingButton();        
+    }
+}

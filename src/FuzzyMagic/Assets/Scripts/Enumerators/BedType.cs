@@ -1,0 +1,6 @@
+public enum BedType{
+	TopBed,
+	BottomBed,
+	LeftBed,
+	RightBed
+}

@@ -1,0 +1,13 @@
+public enum ChairType{
+	EntranceHall,
+	KitchenLeft,
+	KitchenMiddleLeft,
+	KitchenMiddleRight,
+	KitchenRight,
+	LivingRoomLeft,
+	LivingRoomRight,
+	Toilet,
+	Bedroom,
+	SofaRight,
+	SofaLeft
+}

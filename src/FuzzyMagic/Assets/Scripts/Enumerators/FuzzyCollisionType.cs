@@ -1,0 +1,5 @@
+public enum FuzzyCollisionType{
+	Bed,
+	Bath,
+	None
+}

@@ -1,0 +1,8 @@
+public enum FuzzyColor{
+	Red,
+	Green,
+	Blue,
+	Yellow,
+	Purple,
+	Orange
+}

@@ -1,0 +1,5 @@
+public enum FuzzyDirection{
+	Right,
+	Front,
+	Left
+}

@@ -1,0 +1,14 @@
+public enum FuzzyOnDropAction
+{
+	NoAction,
+	Guitar,
+	Knitting,
+	Phone,
+	Book,
+	Drink,
+	Eat,
+	Straw,
+	Towel,
+	Hairdryer,
+	Toothbrush
+}

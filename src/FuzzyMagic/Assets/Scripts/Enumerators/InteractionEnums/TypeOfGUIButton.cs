@@ -1,0 +1,5 @@
+public enum TypeOfGUIButton{
+	Phone,
+	Drink,
+	ColorButton
+}

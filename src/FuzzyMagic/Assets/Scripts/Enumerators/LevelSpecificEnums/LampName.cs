@@ -1,0 +1,13 @@
+public enum LampName
+{
+	BlueLamp,
+	StarLamp,
+	BedLamp,
+	RedLamp,
+	StandLamp,
+	KitchenLamp,
+	YellowLamp,
+	DoubleLampStandRed,
+	DoubleLampStandYellow,
+	PinkLamp
+}

@@ -1,0 +1,7 @@
+public enum BackgroundType : int
+{
+	Top,
+	Middle,
+	Bottom,
+	Floor
+}

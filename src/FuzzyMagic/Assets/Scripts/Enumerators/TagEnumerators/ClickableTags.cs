@@ -1,0 +1,6 @@
+public enum FuzzyName{
+	Wooly,
+	Hopsy,
+	Siena,
+	Chip
+}

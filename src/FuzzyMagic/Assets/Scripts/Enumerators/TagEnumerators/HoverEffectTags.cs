@@ -1,0 +1,8 @@
+/// <summary>
+/// Hover effect tags.
+/// </summary>
+public enum HoverEffectTag{
+	Fuzzy,
+	Lighter,
+	Letter
+}

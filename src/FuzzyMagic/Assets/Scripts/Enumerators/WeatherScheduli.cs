@@ -1,0 +1,6 @@
+public enum WeatherTypes{
+	Day,
+	Night,
+	Cloudy,
+	Sunny
+}

@@ -1,0 +1,4 @@
+public interface IChangeSprite{
+	void ChangeSpriteUpdate(Fuzzy fuzzy, bool wasDropped);
+	void ChangeSpriteOnRemove();
+}

@@ -253,7 +253,7 @@ public class FuzzyAnimationController : MonoBehaviour
 	public void GiveObjectToFuzzy(FuzzyOnDropAction fuzzyAction, MovableObject mo)
 	{
 		SetFuzzyToHoldAnObject(true);
-		if(fuzzyAction != FuzzyOnDropAction.None)
+		if(fuzzyAction != FuzzyOnDropAction.NoAction)
 		{
 			_thisAnimator.SetTrigger(fuzzyAction.ToString());
 		}

@@ -22,7 +22,7 @@ public class Hairdryer : MonoBehaviour, IChangeSprite
 	{
 		TurnOnHairdryer(true);
 
-		if(fuzzy.LastUsedFuzzyDirection == XAxisDirection.Left)
+		if(fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Left)
 		{
 			Vector3 scale = transform.localScale;
 			scale.x *= -1f;

@@ -104,7 +104,7 @@ public class IntroTimeline : MonoBehaviour, IPointerClickHandler
     void Start ()
     {
         canClickToFuzzyHouse = true;
-        _usedDelaytime = GameController.Instance.LastRoomName == RoomName.IntroTimeline ? 0 : _delayTime;
+        _usedDelaytime = GameController.Instance.LastRoomName == RoomName.Intro ? 0 : _delayTime;
         TriggerActivateOnIntroParts();
     }
 

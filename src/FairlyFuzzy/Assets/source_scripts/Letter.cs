@@ -68,7 +68,7 @@ public class Letter : MonoBehaviour, IChangeSprite
     private void UpdateGraphic()
     {
         //looking to left hand side, it needs mirror faces
-        if (_lastUsedFuzzyDirection == FuzzyDirection.LeftHandSide)
+        if (_lastUsedFuzzyDirection == FuzzyDirection.Left)
         {
             var mirrorScale = transform.localScale;
             mirrorScale.x *= -1;

@@ -133,7 +133,7 @@ public class VinylTurntable : MonoBehaviour {
 		_turntablePlayerOn.enabled = _isTurntablePlayerOn;
 		_turntablePlayerOff.enabled = !_isTurntablePlayerOn;
 		if(_isAVinylRecordOnTurnTable){
-			_turntablePlayerOn.sortingOrder = GameController.Instance.GetObjectSortingIndex() + 1;
+			_turntablePlayerOn.sortingOrder = GameController.Instance.GetObjectSortingIndex(false) + 1;
 		}
 	}
 

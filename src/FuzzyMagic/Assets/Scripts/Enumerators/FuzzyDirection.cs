@@ -1,5 +1,6 @@
 public enum FuzzyDirection{
 	Right,
 	Front,
-	Left
+	Left,
+	Back
 }

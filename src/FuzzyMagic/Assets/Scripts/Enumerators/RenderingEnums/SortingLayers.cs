@@ -28,5 +28,6 @@ public enum SortingLayers{
 	GUIObject,
 	MovedFuzzy,
 	MovedObject,
-	ActivityObject
+	ActivityObject,
+	TopLevelFuzzy
 }

@@ -29,8 +29,8 @@ public static class FuzzyHouseScenes
     // the scene loaded last
     public static readonly List<ClickOnIntroPart> IntroParts = new List<ClickOnIntroPart>();
     public static readonly Dictionary<RoomName, Door> Doors = new Dictionary<RoomName, Door>();
-    public static Room Room;
-    public static OutsideDoor OutsideDoor;
+    public static Room CurrentRoom;
+    public static OutsideDoor Outside;
     public static GameObject PremiumPage;
 
     public const float IntroDelay = 1f;
@@ -362,7 +362,7 @@ public static class FuzzyHouseScenes
     {
         BuildCamera();
         Doors.Clear();
-        OutsideDoor = null;
+        Outside = null;
 
         List<DoorPlan> plans = new List<DoorPlan>();
         int placement = Placement(name, plans);
@@ -370,7 +370,7 @@ public static class FuzzyHouseScenes
         GameObject room = Make(name + "Room", null, typeof(Room));
         room.tag = "Room";
         Make("Light", room.transform, typeof(Light));
-        Room = room.GetComponent<Room>()
+        CurrentRoom = room.GetComponent<Room>()
             .With("_nameOfThisRoom", name)
             .With("_thisRoomsPlacement", placement)
             .With("_minimumLightValue", 0.2f)
@@ -388,7 +388,7 @@ public static class FuzzyHouseScenes
             GameObject wall = Make(side + "Wall", room.transform, typeof(SpriteRenderer), typeof(ReplaceWallsBasedOnPlatform));
             wall.transform.position = new Vector3(right ? 7.5f : -7.5f, 1f, 0f);
             wall.GetComponent<ReplaceWallsBasedOnPlatform>().With("_thisWallSide", right ? 0 : 1).With("_isWall", true);
-            Room.With("_" + side.ToLower() + "Wall", wall.GetComponent<SpriteRenderer>());
+            CurrentRoom.With("_" + side.ToLower() + "Wall", wall.GetComponent<SpriteRenderer>());
             int plan = plans.FindIndex(p => p.direction == (right ? Door.MovingDirectionThroughDoor.Right : Door.MovingDirectionThroughDoor.Left));
             GameObject doorObject = Make(side + "Door", wall.transform, typeof(SpriteRenderer));
             if (plan >= 0) BuildDoor(doorObject, plans[plan], premiumPage);
@@ -404,7 +404,7 @@ public static class FuzzyHouseScenes
         if (name == RoomName.EntranceHall)
         {
             GameObject outside = Make("OutsideDoor", room.transform, typeof(Animator), typeof(BoxCollider2D), typeof(OutsideDoor));
-            OutsideDoor = outside.GetComponent<OutsideDoor>();
+            Outside = outside.GetComponent<OutsideDoor>();
         }
 
         // the background parts that take the room's colours

@@ -43,7 +43,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets scenes, time and pending work.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) MarkDestroyed(go);
+            foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
             objects.Clear();
             _coroutines.Clear();
             _invokes.Clear();

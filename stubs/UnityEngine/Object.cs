@@ -221,6 +221,12 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
+        public Transform Find(string childName)
+        {
+            foreach (Transform child in children) if (child.gameObject.name == childName) return child;
+            return null;
+        }
+
         public void Translate(Vector3 translation) { position = position + translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 

@@ -66,6 +66,17 @@ public static class Host
         for (int i = 0; i < count; i++) Engine.Step(Frame);
     }
 
+    /// <summary>Drags a Fuzzy out of the panel to a place in the room and lets it go there.</summary>
+    public static Fuzzy PutFuzzy(FuzzyName name, Vector2 at)
+    {
+        Touch.Drag(FuzzyHouseScenes.Icons[name].gameObject, at).MoveTo(at).Release();
+        return FuzzyHouseScenes.Fuzzies[name];
+    }
+
+    public static Animator Animator(this Fuzzy fuzzy) { return fuzzy.GetComponentInChildren<Animator>(); }
+
+    public static bool IsShown(this Fuzzy fuzzy) { return fuzzy.transform.GetChild(0).GetChild(0).gameObject.activeSelf; }
+
     /// <summary>The physics engine's message for a trigger collider that touches another.</summary>
     public static void TriggerEnter(GameObject go, Component other) { go.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>()); }
 }
@@ -158,6 +169,36 @@ public static class Furniture
             .With("_thisTriggerBelongsToLayer", layer)
             .With("_useFuzzyCollision", fuzzyCollision != FuzzyCollisionType.None)
             .With("_thisTypeOfFuzzyCollision", fuzzyCollision), components).Get<SetLayerOnCollision>();
+    }
+
+    /// <summary>Sets what a drop and hover target receives.</summary>
+    public static void Receives(GameObject go, DropEffectTag[] drops, HoverEffectTag[] hovers = null)
+    {
+        if (drops != null) go.Get<ReceiveDropEffect>().With("_receivedDropEffects", drops);
+        if (hovers != null) go.Get<ReceiveHoverEffect>().With("_objectReceivingHoverEffect", hovers);
+    }
+
+    public static readonly DropEffectTag[] FuzzyDrops = { DropEffectTag.Fuzzy };
+    public static readonly HoverEffectTag[] FuzzyHovers = { HoverEffectTag.Fuzzy };
+
+    public static Chair Chair(ChairType type, Vector3 position, FuzzyDirection direction, bool playsSound = false)
+    {
+        return Host.Build(type + "Chair", position, go =>
+        {
+            Receives(go, FuzzyDrops, FuzzyHovers);
+            go.Get<Chair>()
+                .With("_thisChairType", type)
+                .With("_directionForThisChair", direction)
+                .With("_offsetPosition", new Vector3(0f, 0.5f, 0f))
+                .With("_placeFuzzyInThisLayer", SortingLayers.PlacedForegroundFuzzy)
+                .With("_shouldPlaySoundEffectFromFuzzy", playsSound);
+        }, typeof(BoxCollider2D), typeof(Chair)).Get<Chair>();
+    }
+
+    /// <summary>Drags a Fuzzy over a target and drops it there.</summary>
+    public static void DropFuzzyOn(Fuzzy fuzzy, GameObject target)
+    {
+        Touch.Drag(fuzzy).MoveTo(target.transform.position).Enter(target).Release(target);
     }
 
     /// <summary>Drags an object to a place, lets it go and lets it land on the surface.</summary>

@@ -244,3 +244,30 @@ public static class Activities
         FuzzyHouseScenes.Tap(activity.transform.GetChild(0));
     }
 }
+
+/// <summary>Kitchen things: a cup (content child 0, pour trigger child 1) and the water tap (water child 0).</summary>
+public static class Kitchen
+{
+    public static MovableObject Cup(Vector3 position)
+    {
+        return Furniture.Movable("Cup", position, go =>
+        {
+            Host.Child(go, "Content", typeof(SpriteRenderer));
+            Host.Child(go, "Pour", typeof(BoxCollider2D), typeof(PourLiquid));
+            go.Get<AudioSource>().clip = FuzzyHouseScenes.Sound("pour");
+            go.Get<Cup>()
+                .With("_thisCupContentRenderer", go.transform.GetChild(0).GetComponent<SpriteRenderer>())
+                .With("_normalCup", FuzzyHouseScenes.Art("cup"))
+                .With("_drinkingCup", FuzzyHouseScenes.Art("drinkingCup"));
+        }, typeof(AudioSource), typeof(Cup));
+    }
+
+    public static GameObject Tap(Vector3 position)
+    {
+        return Host.Build("WaterTap", position, go =>
+        {
+            Host.Child(go, "Water", typeof(SpriteRenderer), typeof(BoxCollider2D));
+            go.Get<AudioSource>().clip = FuzzyHouseScenes.Sound("water");
+        }, typeof(BoxCollider2D), typeof(AudioSource), typeof(Water));
+    }
+}

@@ -19,7 +19,7 @@ public static class FuzzyHouseScenes
     public static readonly List<GameObject> RoomContents = new List<GameObject>();
     public static Canvas GameCanvas;
     public static PlaceObjectsInBasket Basket;
-    public static ChangeButton ChangeButton;
+    public static ChangeButton TheChangeButton;
     public static Animator ChangePanelAnimator;
     public static Material ObjectMaterial;
     public static Dictionary<GUIController.ChangePanelContent, RectTransform> PanelContents;
@@ -171,7 +171,7 @@ public static class FuzzyHouseScenes
 
         GameObject changeButton = Make("ChangeButton", gui.transform, typeof(RectTransform), typeof(Image), typeof(Button), typeof(Animator), typeof(AudioSource), typeof(ChangeButton));
         changeButton.GetComponent<AudioSource>().clip = Sound("changeButton");
-        ChangeButton = changeButton.GetComponent<ChangeButton>()
+        TheChangeButton = changeButton.GetComponent<ChangeButton>()
             .With("_turnOnChangeBackgroundImage", Art("changeOn"))
             .With("_turnOffChangeBackgroundImage", Art("changeOff"));
 

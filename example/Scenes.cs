@@ -95,14 +95,9 @@ public static class FuzzyHouseScenes
 
     // [TOUCHES, AS THE EVENTSYSTEM SENDS THEM]
 
-    public static PointerEventData Pointer(Vector2 position, GameObject dragged = null)
-    {
-        return new PointerEventData { position = position, pointerDrag = dragged };
-    }
-
     public static void Tap(GameObject target)
     {
-        PointerEventData data = Pointer(target.transform.position);
+        PointerEventData data = new PointerEventData { position = target.transform.position };
         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);

@@ -71,7 +71,6 @@ public class ActivityTests
         ObjectWithActivity phone = Phone();
         Engine.Step(Host.Frame);
         Activities.Open(phone);
-        Engine.Step(Host.Frame);
 
         Dial(phone, 4);
         Assert.Equal("4", Digit(phone, 0));
@@ -190,7 +189,6 @@ public class ActivityTests
         ObjectWithActivity watch = Watch();
         Engine.Step(Host.Frame);
         Activities.Open(watch);
-        Engine.Step(Host.Frame);
         Text hourText = TimeSetter.transform.GetChild(0).GetComponent<Text>();
         Assert.Matches("^(0[1-9]|1[01]|12)$", hourText.text);
         Assert.Matches("^(00|30)$", TimeSetter.transform.GetChild(1).GetComponent<Text>().text);
@@ -221,7 +219,6 @@ public class ActivityTests
         ObjectWithActivity phone = Phone();
         Engine.Step(Host.Frame);
         Activities.Open(watch);
-        Engine.Step(Host.Frame);
 
         SetShownTime(watch, false);
         Assert.False(watch.View().transform.GetChild(2).GetComponent<Animator>().GetBool("Rotate"));
@@ -229,7 +226,6 @@ public class ActivityTests
         TheChangeButton.UpdateButtonImageThenAnimating();
         Tap(TheChangeButton);
         Activities.Open(phone);
-        Engine.Step(Host.Frame);
         foreach (int digit in new[] { 1, 2, 3, 4 }) Dial(phone, digit);
         Assert.Equal("Default", Call(phone));
 

@@ -128,7 +128,6 @@ public class ColourAndActivityTests
         Assert.Equal("smallPicture2", frame.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
 
         Activities.Open(frame);
-        Engine.Step(Host.Frame);
         Tap(pictureButton);
 
         Assert.Equal("smallPicture4", frame.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);

@@ -237,11 +237,12 @@ public static class Activities
 
     public static GameObject View(this ObjectWithActivity activity) { return activity.transform.GetChild(1).gameObject; }
 
-    /// <summary>Taps the object, then its activity button.</summary>
+    /// <summary>Taps the object, then its activity button, and runs a frame.</summary>
     public static void Open(ObjectWithActivity activity)
     {
         FuzzyHouseScenes.Tap(activity);
         FuzzyHouseScenes.Tap(activity.transform.GetChild(0));
+        Engine.Step(Host.Frame);
     }
 }
 

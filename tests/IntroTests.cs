@@ -56,6 +56,16 @@ public class IntroTests
         return panel.Get<ParentsControl>();
     }
 
+    /// <summary>Starts in the Intro with the parents' gate and taps its button open.</summary>
+    private static ParentsControl OpenParentsGate(ParentsControl.ActionAtCorrectBirthYear action)
+    {
+        Host.StartInIntro();
+        ParentsControl gate = BuildParentsGate(action, out Button open);
+        Tap(open);
+        Engine.Step(Host.Frame);
+        return gate;
+    }
+
     private static void EnterYear(ParentsControl gate, string year)
     {
         gate.GetComponentInChildren<InputField>().text = year;
@@ -88,10 +98,7 @@ public class IntroTests
     [Fact]
     public void ParentsGateWithTheWebsiteSettingOpensTheWebsite()
     {
-        Host.StartInIntro();
-        ParentsControl gate = BuildParentsGate(ParentsControl.ActionAtCorrectBirthYear.OpenFuzzyWebsite, out Button open);
-        Tap(open);
-        Engine.Step(Host.Frame);
+        ParentsControl gate = OpenParentsGate(ParentsControl.ActionAtCorrectBirthYear.OpenFuzzyWebsite);
 
         EnterYear(gate, (DateTime.Today.Year - 14).ToString());
 
@@ -101,10 +108,7 @@ public class IntroTests
     [Fact]
     public void ParentsGateRefusesAWrongBirthYear()
     {
-        Host.StartInIntro();
-        ParentsControl gate = BuildParentsGate(ParentsControl.ActionAtCorrectBirthYear.OpenPlatformStore, out Button open);
-        Tap(open);
-        Engine.Step(Host.Frame);
+        ParentsControl gate = OpenParentsGate(ParentsControl.ActionAtCorrectBirthYear.OpenPlatformStore);
         Animator wrong = gate.GetComponentInChildren<Animator>();
 
         foreach (string year in new[] { (DateTime.Today.Year - 13).ToString(), "1899", "", "abc" })

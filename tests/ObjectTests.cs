@@ -168,6 +168,38 @@ public class ObjectTests
     }
 
     [Fact]
+    public void AChildRendererStaysItsAddedValueAboveItsObject()
+    {
+        Host.StartIn(RoomName.LivingRoom);
+        MovableObject vase = Furniture.Movable("Vase", new Vector3(3f, 0f, 0f), go =>
+        {
+            Host.Child(go, "Flowers", typeof(RendererSorter)).Get<RendererSorter>().With("_addedSortingValue", 1);
+            go.Get<SentDropEffect>().With("_thisDropEffectTag", DropEffectTag.PillowBig);
+        }, typeof(SentDropEffect));
+        SetLayerOnCollision table = Furniture.Surface("Table", SortingLayers.PlacedForegroundObject);
+        GameObject hook = Host.Build("Hook", new Vector3(0f, 2f, 0f), go =>
+        {
+            go.Get<ReceiveDropEffect>().With("_receivedDropEffects", new[] { DropEffectTag.PillowBig });
+            go.Get<SetPositionAndSortingLayerOnDropEffect>().With("_seletedSortingLayer", SortingLayers.PlacedWallObjects);
+        }, typeof(BoxCollider2D), typeof(SetPositionAndSortingLayerOnDropEffect));
+        Engine.Step(Host.Frame);
+        SpriteRenderer vaseRenderer = vase.GetComponent<SpriteRenderer>();
+        SpriteRenderer flowers = vase.transform.GetChild(0).GetComponent<SpriteRenderer>();
+
+        Furniture.DragAndLand(vase, new Vector2(1f, 2f), table);
+        Assert.Equal(vaseRenderer.sortingOrder + 1, flowers.sortingOrder);
+        Touch drag = Touch.Drag(vase);
+        Assert.Equal(vaseRenderer.sortingOrder + 1, flowers.sortingOrder);
+        drag.MoveTo(new Vector2(2f, 2f)).Release();
+        Host.TriggerEnter(vase.gameObject, table);
+        Assert.Equal(vaseRenderer.sortingOrder + 1, flowers.sortingOrder);
+
+        Touch.Drag(vase).MoveTo(new Vector2(0f, 2f)).Release(hook);
+        Assert.Equal("PlacedWallObjects", flowers.sortingLayerName);
+        Assert.Equal(vaseRenderer.sortingOrder + 1, flowers.sortingOrder);
+    }
+
+    [Fact]
     public void CupboardTakesObjectsThatFitAndItsDoorsOpenAndClose()
     {
         GameController game = Host.StartIn(RoomName.LivingRoom);

@@ -48,8 +48,8 @@ public class RendererSorter : MonoBehaviour
     {
       bool gotSortingValue = (_addedSortingValue == 0);
       _lastUsedSortingValue = GameController.Instance.GetObjectSortingIndex(gotSortingValue);
+      _lastUsedSortingValue += _addedSortingValue;
     }
-    _lastUsedSortingValue += _addedSortingValue;
 
     SetStortingLayerAndIndex(sortingLayer, _lastUsedSortingValue, useNewIndex);
   }

@@ -25,10 +25,19 @@ public class FuzzyPanelController : MonoBehaviour, IDropHandler, IPointerEnterHa
 
     private void Awake()
     {
-        if (Instance != null && Instance != this) Destroy(gameObject);
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
 
         SceneManager.sceneLoaded += LoadedScene;
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= LoadedScene;
     }
 
     #endregion

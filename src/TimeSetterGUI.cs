@@ -24,7 +24,11 @@ public class TimeSetterGUI : MonoBehaviour {
 
     private void Awake()
     {
-        if (Instance != null && Instance != this) Destroy(gameObject);
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
 
         _thisResetButton =  GetComponentInChildren<ResetUIButton>();

@@ -275,6 +275,14 @@ public class ActivityTests
         return book.View().transform;
     }
 
+    /// <summary>Taps the change button, turned to exit, and lets it turn back.</summary>
+    private static void ExitActivity()
+    {
+        TheChangeButton.UpdateButtonImageThenAnimating();
+        Tap(TheChangeButton);
+        TheChangeButton.UpdateButtonImageThenAnimating();
+    }
+
     [Fact]
     public void BookPagesTurnByTapSwipeAndDragWithinTheBook()
     {
@@ -299,5 +307,24 @@ public class ActivityTests
         Tap(view.GetChild(3));
         Tap(view.GetChild(3));
         Assert.Equal("page0|page1", Spread());
+
+        // a slow swipe: no single move reaches the swipe distance, the whole swipe does
+        Touch.Drag(view.GetChild(2).gameObject, new Vector2(1f, 0f)).MoveTo(new Vector2(0.5f, 0f)).MoveTo(new Vector2(0f, 0f)).MoveTo(new Vector2(-0.5f, 0f)).Release();
+        Assert.Equal("page2|page3", Spread());
+
+        // a book opened where it lies leaves with its scene, and its pages no longer turn with the next book's
+        ExitActivity();
+        ObjectWithActivity lying = Book();
+        Engine.Step(Host.Frame);
+        Activities.Open(lying);
+        Touch.Drag(lying.View().transform.GetChild(0).gameObject, new Vector2(1f, 0f)).Release();
+        SpriteRenderer oldRightPage = lying.View().transform.GetChild(0).GetComponent<SpriteRenderer>();
+        ExitActivity();
+        Host.GoThroughDoor(RoomName.EntranceHall);
+        ObjectWithActivity next = Book();
+        Engine.Step(Host.Frame);
+        Activities.Open(next);
+        Touch.Drag(next.View().transform.GetChild(1).gameObject, new Vector2(-1f, 0f)).Release();
+        Assert.Equal(3, oldRightPage.sortingOrder);
     }
 }

@@ -88,6 +88,11 @@ public class ColourAndActivityTests
         Assert.False(button.GetBool("MoveIn"));
         Assert.True(game.canClickOnDoors);
 
+        Tap(activity);
+        Touch.Drag(activity).MoveTo(new Vector2(3f, 0f)).Release();
+        Assert.False(button.GetBool("MoveIn"));
+        Assert.True(game.canClickOnDoors && game.canClickOnChangeBackgroundButton);
+
         Activities.Open(activity);
         TheChangeButton.UpdateButtonImageThenAnimating();
         Assert.True(activity.View().activeSelf);

@@ -90,7 +90,7 @@ public class Touch
     private Touch(GameObject pressed, Vector2 at)
     {
         _pressed = pressed;
-        Data = new PointerEventData { position = at, pointerDrag = pressed };
+        Data = new PointerEventData { position = at, pressPosition = at, pointerDrag = pressed };
     }
 
     public static Touch Press(GameObject go, Vector2 at)

@@ -75,8 +75,23 @@ public class ObjectTests
         Assert.Equal(-1f, hairdryer.transform.localScale.x, 3);
         Assert.Equal(-1f, toothbrush.transform.localScale.x, 3);
 
+        // standing up, they face front again
+        Touch.Drag(wooly).MoveTo(new Vector2(0f, -3f)).Release();
+        Touch.Drag(hopsy).MoveTo(new Vector2(1f, -3f)).Release();
+        Assert.Equal(1f, hairdryer.transform.localScale.x, 3);
+        Assert.Equal(1f, toothbrush.transform.localScale.x, 3);
+
         Touch.Drag(hairdryer).MoveTo(new Vector2(4f, 0f)).Release();
         Assert.False(hairdryer.GetComponentInChildren<Animator>().enabled);
+
+        // a letter: dropping its Fuzzy on the left chair updates it three times, standing up once more
+        MovableObject letter = Furniture.Movable("Letter", new Vector3(2f, -3f, 0f), null, typeof(Letter));
+        Engine.Step(Host.Frame);
+        GiveTo(letter, wooly);
+        Furniture.DropFuzzyOn(wooly, left.gameObject);
+        Assert.Equal(-1f, letter.transform.localScale.x, 3);
+        Touch.Drag(wooly).MoveTo(new Vector2(0f, -3f)).Release();
+        Assert.Equal(1f, letter.transform.localScale.x, 3);
     }
 
     [Fact]

@@ -152,6 +152,14 @@ public class ThingsTests
         Tap(turntable.transform.GetChild(2));
         Assert.False(player.isPlaying);
         Assert.True(turntable.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled);
+
+        // the records leave with their scene and no longer hear the game's collider switch
+        BoxCollider2D redCollider = red.GetComponent<BoxCollider2D>();
+        Host.GoThroughDoor(RoomName.EntranceHall);
+        Assert.True(red == null && redCollider.enabled);
+        Tap(TheChangeButton);
+        TheChangeButton.UpdateButtonImageThenAnimating();
+        Assert.True(redCollider.enabled);
     }
 
     [Fact]

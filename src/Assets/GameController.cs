@@ -186,6 +186,7 @@ public class GameController : MonoBehaviour
         if (Instance != null && Instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         Instance = this;

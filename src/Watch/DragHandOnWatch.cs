@@ -35,6 +35,11 @@ public class DragHandOnWatch : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     Watch.startRewardAnimationEvent += new Watch.StartRotateAnimation(StartTurnHandAroundAnimation);
 	}
 
+  void OnDestroy()
+  {
+    Watch.startRewardAnimationEvent -= new Watch.StartRotateAnimation(StartTurnHandAroundAnimation);
+  }
+
   void Update()
   {
     if (_shouldHandTurnAround)

@@ -179,13 +179,25 @@ namespace UnityEngine
             {
                 Component c = (Component)obj;
                 if (c is MonoBehaviour && c.gameObject.activeInHierarchy && ((Behaviour)c).enabled) CallMessage(c, "OnDisable", null);
+                if (c is MonoBehaviour && ((Behaviour)c).awoken) CallMessage(c, "OnDestroy", null);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
             }
             if (go.activeInHierarchy) Deactivate(go);
+            SendOnDestroy(go);
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             MarkDestroyed(go);
+        }
+
+        /// <summary>OnDestroy to the scripts of the object and its children that have woken.</summary>
+        private static void SendOnDestroy(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour && ((Behaviour)c).awoken) CallMessage(c, "OnDestroy", null);
+            }
+            foreach (Transform child in go.transform.children.ToArray()) SendOnDestroy(child.gameObject);
         }
 
         private static void MarkDestroyed(GameObject go)

@@ -7,6 +7,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
         public bool dragging { get; set; }
         public GameObject pointerDrag { get; set; }

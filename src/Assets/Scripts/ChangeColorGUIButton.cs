@@ -34,6 +34,11 @@ public class ChangeColorGUIButton : MonoBehaviour {
         ClickedOnButtonEvent += UpdateSelectedColor;
     }
 
+    void OnDestroy()
+    {
+        ClickedOnButtonEvent -= UpdateSelectedColor;
+    }
+
     void OnEnable()
     {
         if (GameController.Instance != null)

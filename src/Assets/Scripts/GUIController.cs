@@ -68,6 +68,7 @@ public class GUIController : MonoBehaviour
         if (Instance != null && Instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         Instance = this;
         InitChangePanel();

@@ -61,6 +61,7 @@ public class LampHangLight : MonoBehaviour, IPointerClickHandler
         }
         else
         {
+            StopCoroutine("MakeLightBlink");
             _thisSpriteRenderer.sprite = _lampHangLightOff;
         }
     }

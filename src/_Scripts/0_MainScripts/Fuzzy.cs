@@ -132,6 +132,7 @@ public class Fuzzy : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDragHan
     public void ResetFuzzyAnimations() {
         _thisFuzzyAnimationController.StopFuzzyDance();
         _thisFuzzyAnimationController.MakeFuzzySleeping(false);
+        _isFuzzySleeping = false;
     }
 
     /// <summary>

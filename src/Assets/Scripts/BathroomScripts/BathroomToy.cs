@@ -12,6 +12,7 @@ public class BathroomToy : MonoBehaviour, IBeginDragHandler
 	[SerializeField] private float speed;
 	private float _yPosition;
 	private float _newYPosition;
+	private bool _hasRestPosition;
 
 	void Awake()
 	{
@@ -22,7 +23,11 @@ public class BathroomToy : MonoBehaviour, IBeginDragHandler
 	{
 		if(isInBathTub)
 		{
-			_yPosition = _thisTransform.position.y;
+			if(!_hasRestPosition)
+			{
+				_yPosition = _thisTransform.position.y;
+				_hasRestPosition = true;
+			}
 			_newYPosition = _yPosition + amplitude * Mathf.Sin(speed * Time.time);
 			_thisTransform.position = new Vector3(_thisTransform.position.x, _newYPosition, _thisTransform.position.z);
 		}
@@ -31,5 +36,6 @@ public class BathroomToy : MonoBehaviour, IBeginDragHandler
 	public void OnBeginDrag(PointerEventData eventData)
 	{
 		isInBathTub = false;
+		_hasRestPosition = false;
 	}
 }

@@ -22,12 +22,9 @@ public class Hairdryer : MonoBehaviour, IChangeSprite
 	{
 		TurnOnHairdryer(true);
 
-		if(fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Left)
-		{
-			Vector3 scale = transform.localScale;
-			scale.x *= -1f;
-			transform.localScale = scale;
-		}
+		Vector3 scale = transform.localScale;
+		scale.x = fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Left ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
+		transform.localScale = scale;
 	}
 
 	public void ChangeSpriteOnRemove()

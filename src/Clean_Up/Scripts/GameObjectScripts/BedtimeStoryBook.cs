@@ -70,12 +70,9 @@ public class BedtimeStoryBook : MonoBehaviour, IChangeSprite
 
     private void UpdateGraphic()
     {
-        if (_lastUsedFuzzyDirection == FuzzyDirection.Back)
-        {
-            Vector3 _scale = transform.localScale;
-            _scale.x *= -1;
-            transform.localScale = _scale;
-        }
+        Vector3 _scale = transform.localScale;
+        _scale.x = _lastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(_scale.x) : Mathf.Abs(_scale.x);
+        transform.localScale = _scale;
     }
 
     private void ResetBook()

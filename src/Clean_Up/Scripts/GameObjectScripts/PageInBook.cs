@@ -38,7 +38,7 @@ public class PageInBook : MonoBehaviour, IEndDragHandler, IDragHandler, IPointer
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        FlipPageIfSwiped(eventData.delta.x);
+        FlipPageIfSwiped(eventData.position.x - eventData.pressPosition.x);
     }
 
     private void FlipPageIfSwiped(float xValue)

@@ -52,12 +52,9 @@ public class Toothbrush : MonoBehaviour, IEndDragHandler, IBeginDragHandler, ICh
 
     public void ChangeSpriteUpdate(Fuzzy fuzzy, bool wasDropped)
     {
-        if (fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Back)
-        {
-            Vector3 _scale = transform.localScale;
-            _scale.x *= -1;
-            transform.localScale = _scale;
-        }
+        Vector3 _scale = transform.localScale;
+        _scale.x = fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(_scale.x) : Mathf.Abs(_scale.x);
+        transform.localScale = _scale;
     }
 
     public void ChangeSpriteOnRemove()

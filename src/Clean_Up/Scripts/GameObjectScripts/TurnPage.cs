@@ -36,6 +36,12 @@ public class TurnPage : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDrag
         scalePageEvent += StartScalingUpPage;
     }
 
+    private void OnDestroy()
+    {
+        updateSortingOrderEvent -= UpdateThisPageSortingOrder;
+        scalePageEvent -= StartScalingUpPage;
+    }
+
     void OnEnable()
     {
         SetScale(1);

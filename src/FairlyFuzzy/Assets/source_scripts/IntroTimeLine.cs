@@ -96,6 +96,7 @@ public class IntroTimeline : MonoBehaviour, IPointerClickHandler
         if (Instance != null && Instance != this)
         {
             Destroy(gameObject);
+            return;
         }
         Instance = this;
         _thisAudioSouce = GetComponent<AudioSource>();

@@ -68,12 +68,9 @@ public class Letter : MonoBehaviour, IChangeSprite
     private void UpdateGraphic()
     {
         //looking to left hand side, it needs mirror faces
-        if (_lastUsedFuzzyDirection == FuzzyDirection.Left)
-        {
-            var mirrorScale = transform.localScale;
-            mirrorScale.x *= -1;
-            transform.localScale = mirrorScale;
-        }
+        var mirrorScale = transform.localScale;
+        mirrorScale.x = _lastUsedFuzzyDirection == FuzzyDirection.Left ? -Mathf.Abs(mirrorScale.x) : Mathf.Abs(mirrorScale.x);
+        transform.localScale = mirrorScale;
     }
 
     private void SetToColliderToNormalSize(bool useNormal)

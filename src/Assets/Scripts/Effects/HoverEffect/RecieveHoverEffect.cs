@@ -42,7 +42,7 @@ public class ReceiveHoverEffect : MonoBehaviour, IPointerEnterHandler, IPointerE
 	public void OnPointerExit (PointerEventData eventData) {
 		if (eventData.pointerDrag != null) {
 			SentHoverEffect she = eventData.pointerDrag.GetComponent<SentHoverEffect>();
-			if (she != null) {
+			if (she != null && System.Array.IndexOf(_objectReceivingHoverEffect, she.SentHoverEffectTag) >= 0) {
 				if(she.SentHoverEffectTag == HoverEffectTag.Fuzzy) {
 					Fuzzy fuzzy = she.GetComponent<Fuzzy>();
 					TriggerFuzzyHoverEvent(fuzzy, false);

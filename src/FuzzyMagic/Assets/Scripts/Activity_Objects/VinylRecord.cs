@@ -48,6 +48,11 @@ public class VinylRecord : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 		}
 	}
 
+	void OnDestroy(){
+		GameController.Instance.changeObjectCollidersEvent -= EnableCollider;
+		VinylTurntable.turnOnVinylEvent -= CheckIfThisVinylIsPlacedOnTurnTable;
+	}
+
 	void OnEnable(){
 		PlayThisRecordAnimation(false);
 		EnableCollider(true);

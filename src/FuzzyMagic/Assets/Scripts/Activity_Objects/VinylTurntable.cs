@@ -76,6 +76,11 @@ public class VinylTurntable : MonoBehaviour {
 		_isPlayingMusic = false;
 	}
 
+	void OnDestroy(){
+		GameController.Instance.changeObjectCollidersEvent -= EnableCollider;
+		VinylRecord.startedDraggingVinylEvent -= CheckIfMovedVinylRecordWasTheLastUsed;
+	}
+
 	void Update(){
 		if(_isPlayingMusic && ((Time.time - _startTimeOfPlayingMusic) > _lengthOfCurrentMusic)){
 			SwitchTurntablePlayer();

@@ -85,6 +85,8 @@ public class ObjectWithActivity : MonoBehaviour, IPointerClickHandler, IBeginDra
       _thisGUIButtonImage.enabled = false;
       MoveActivityButtonIn(false);
       EnableCollider(true);
+      GameController.Instance.canClickOnDoors = true;
+      GameController.Instance.canClickOnChangeBackgroundButton = true;
     }
   }
 

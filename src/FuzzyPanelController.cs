@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 
@@ -18,8 +19,8 @@ public class FuzzyPanelController : MonoBehaviour, IDropHandler, IPointerEnterHa
     [SerializeField] private Vector3 _upDoorPosition;
     [SerializeField] private Vector3 _downDoorPosition;
 
-    private System.Collections.Generic.Dictionary<FuzzyName, DragFuzzyIcon> _allFuzzyIcons = new System.Collections.Generic.Dictionary<FuzzyName, DragFuzzyIcon>();
-    private System.Collections.Generic.Dictionary<FuzzyName, Fuzzy> _allFuzzies = new System.Collections.Generic.Dictionary<FuzzyName, Fuzzy>();
+    private Dictionary<FuzzyName, DragFuzzyIcon> _allFuzzyIcons = new Dictionary<FuzzyName, DragFuzzyIcon>();
+    private Dictionary<FuzzyName, Fuzzy> _allFuzzies = new Dictionary<FuzzyName, Fuzzy>();
 
     #region Unity methods
 
@@ -123,7 +124,7 @@ public class FuzzyPanelController : MonoBehaviour, IDropHandler, IPointerEnterHa
     /// </summary>
     public void EnableFuzzyIcons(bool enable)
     {
-        foreach (System.Collections.Generic.KeyValuePair<FuzzyName, DragFuzzyIcon> iconEntry in _allFuzzyIcons)
+        foreach (KeyValuePair<FuzzyName, DragFuzzyIcon> iconEntry in _allFuzzyIcons)
         {
             iconEntry.Value.SetColor(enable ? FuzzyColorValues.normal : FuzzyColorValues.disabledColor);
             iconEntry.Value.EnableCollider(enable);
@@ -140,7 +141,7 @@ public class FuzzyPanelController : MonoBehaviour, IDropHandler, IPointerEnterHa
     /// </summary>
     private void UpdateAllFuzziesAndIcons()
     {
-        foreach (System.Collections.Generic.KeyValuePair<FuzzyName, Fuzzy> fuzzyEntry in _allFuzzies)
+        foreach (KeyValuePair<FuzzyName, Fuzzy> fuzzyEntry in _allFuzzies)
         {
             Fuzzy thisFuzzy = fuzzyEntry.Value;
             FuzzyName thisFuzzyName = thisFuzzy.NameOfFuzzy;

@@ -32,12 +32,12 @@ public class DragHandOnWatch : MonoBehaviour, IBeginDragHandler, IDragHandler, I
   // Use this for initialization
 	void Start () 
   {
-    Watch.startRewardAnimationEvent += new Watch.StartRotateAnimation(StartTurnHandAroundAnimation);
+    Watch.startRewardAnimationEvent += StartTurnHandAroundAnimation;
 	}
 
   void OnDestroy()
   {
-    Watch.startRewardAnimationEvent -= new Watch.StartRotateAnimation(StartTurnHandAroundAnimation);
+    Watch.startRewardAnimationEvent -= StartTurnHandAroundAnimation;
   }
 
   void Update()
@@ -107,6 +107,6 @@ public class DragHandOnWatch : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
   private float CalculateDraggingAngel(Vector3 dragingPoint)
   {
-    return Mathf.Atan2(dragingPoint.y, dragingPoint.x) * (180.0f / 3.14159265359f) - 90.0f;
+    return Mathf.Atan2(dragingPoint.y, dragingPoint.x) * (180.0f / Mathf.PI) - 90.0f;
   }
 }

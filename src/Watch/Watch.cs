@@ -50,7 +50,7 @@ public class Watch : MonoBehaviour
     SetAngelForSmallVersionOfHand(WatchHandSize.Big, _bigHandAngle);   
     SetAngelForSmallVersionOfHand(WatchHandSize.Small, _smallHandAngle);
 
-    TimeSetterGUI.Instance.newTimeEvent += new TimeSetterGUI.NewTime(CalculateMaximumAndMinimumValuesForHands);
+    TimeSetterGUI.Instance.newTimeEvent += CalculateMaximumAndMinimumValuesForHands;
 
     _useSpecial9HourCase = false;
   }
@@ -130,7 +130,7 @@ public class Watch : MonoBehaviour
       _bigHandMaxmimumValue = -170.0f;
     }
 
-    float handValue = ((float) hour / 12.0f) * 360.0f * -1.0f;
+    float handValue = (hour / 12.0f) * 360.0f * -1.0f;
     if (handValue < -270.0f)
     {
       handValue = handValue + 360.0f;

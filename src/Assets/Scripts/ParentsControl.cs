@@ -72,11 +72,7 @@ public class ParentsControl : MonoBehaviour
 
     private void OpenPlatormStoreURLLink()
     {
-        string url = string.Empty;
-
-        url = _urlLinkToGooglePlay;
-
-        Application.OpenURL(url);
+        Application.OpenURL(_urlLinkToGooglePlay);
     }
 
     private void OpenFuzzyHouseWebsite()

@@ -1,6 +1,5 @@
 public enum DrinkPart
 {
-	[UnityEngine.SerializeField]
 	GreenTopping = 0,
 	Raspberry,
 	PurpleParasol,

@@ -62,9 +62,9 @@ public class CircleWindow : MonoBehaviour
   
   void Start()
   {
-    GameController.Instance.changeObjectCollidersEvent += new GameController.EnableDelegate(EnableCollider);
+    GameController.Instance.changeObjectCollidersEvent += EnableCollider;
     
-    _mainWindowPart.clickedEvent += new ClickedOnObjectPart.Clicked(ChangeBackgroundForWindow);
+    _mainWindowPart.clickedEvent += ChangeBackgroundForWindow;
     _changeBackgroundCollider = _mainWindowPart.GetComponent<BoxCollider2D>();
     
     InitRollerBlinds();
@@ -93,8 +93,8 @@ public class CircleWindow : MonoBehaviour
     _rollerBlindOpenCollider2D = _rollerBlindOpen.GetComponent<BoxCollider2D>();
     _rollerBlindClosedCollider2D = _rollerBlindClosed.GetComponent<BoxCollider2D>();
 
-    _rollerBlindOpen.GetComponent<PressedDownOnObject>().pressDownEvent += new PressedDownOnObject.PressedDown(ChangeRollerBlindSprite);
-    _rollerBlindClosed.GetComponent<PressedDownOnObject>().pressDownEvent += new PressedDownOnObject.PressedDown(ChangeRollerBlindSprite);
+    _rollerBlindOpen.GetComponent<PressedDownOnObject>().pressDownEvent += ChangeRollerBlindSprite;
+    _rollerBlindClosed.GetComponent<PressedDownOnObject>().pressDownEvent += ChangeRollerBlindSprite;
 
     _thisRoom = GameObject.FindGameObjectWithTag("Room").GetComponent<Room>();
 

@@ -57,7 +57,7 @@ public class ObjectWithDoor : MonoBehaviour
     UpdateMainDoorSprite(_isMainDoorOpen);
     UpdateSecondDoorSprite(_isSecondDoorOpen);
 
-    GameController.Instance.changeObjectCollidersEvent += new GameController.EnableDelegate(EnableColliders);
+    GameController.Instance.changeObjectCollidersEvent += EnableColliders;
 
     int sortingIndex = GameController.Instance.GetObjectSortingIndex(false);
     UpdateSortingForDoors(sortingIndex);

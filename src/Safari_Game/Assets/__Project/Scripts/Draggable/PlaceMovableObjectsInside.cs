@@ -30,7 +30,7 @@ public class PlaceMovableObjectsInside : MonoBehaviour, IDropHandler
 
   void Start()
   {
-    GameController.Instance.changeObjectCollidersEvent += new GameController.EnableDelegate(EnableCollider);
+    GameController.Instance.changeObjectCollidersEvent += EnableCollider;
   }
   
   public void OnDrop(PointerEventData eventData)

@@ -24,7 +24,7 @@ public class SetLayerOnCollision : MonoBehaviour
 
   void Start()
   {
-    GameController.Instance.changeObjectCollidersEvent += new GameController.EnableDelegate(EnableCollider);
+    GameController.Instance.changeObjectCollidersEvent += EnableCollider;
   }
 
   public SortingLayers GetSortingLayer

@@ -256,8 +256,8 @@ public class GameController : MonoBehaviour
 
     private void InitLightInRoomValues()
     {
-        _lightInRoomValues = new float[6];
-        for (int ii = 0; ii < 6; ii++)
+        _lightInRoomValues = new float[numberOfRooms];
+        for (int ii = 0; ii < numberOfRooms; ii++)
         {
             _lightInRoomValues[ii] = 1.0f;
         }
@@ -814,7 +814,7 @@ public class GameController : MonoBehaviour
 		{
 			for (int j = 0; j < maxNumberOfChangeColorObjectInARoom; j++)
 			{
-                _allChangeColorObjectsInARoom[i, j] = selectedColors[(4*i) + j];
+                _allChangeColorObjectsInARoom[i, j] = selectedColors[(maxNumberOfChangeColorObjectInARoom*i) + j];
 			}
 		}
 	}

@@ -656,9 +656,9 @@ public class Fuzzy : MonoBehaviour, IEndDragHandler, IBeginDragHandler, IDragHan
     /// sounds off sound. Fuzzy can then stop/continue the sounds from the current animations
     /// </summary>
     private void UpdateSoundIfFuzzyIsInCurrentRoom(bool enable) {
-        RoomName av = GameController.Instance.GetPlacementOfFuzzy(_nameOfThisFuzzy);
+        RoomName placementOfFuzzy = GameController.Instance.GetPlacementOfFuzzy(_nameOfThisFuzzy);
 
-        if (av == GameController.Instance.CurrentRoomName) {
+        if (placementOfFuzzy == GameController.Instance.CurrentRoomName) {
             _thisFuzzyAnimationController.PauseSound(!enable);
         }
     }

@@ -70,9 +70,9 @@ public class BedtimeStoryBook : MonoBehaviour, IChangeSprite
 
     private void UpdateGraphic()
     {
-        Vector3 _scale = transform.localScale;
-        _scale.x = _lastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(_scale.x) : Mathf.Abs(_scale.x);
-        transform.localScale = _scale;
+        Vector3 scale = transform.localScale;
+        scale.x = _lastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
+        transform.localScale = scale;
     }
 
     private void ResetBook()
@@ -95,65 +95,65 @@ public class BedtimeStoryBook : MonoBehaviour, IChangeSprite
 
     public Sprite GetSpriteForPage(PageSide pageSide, bool getNext)
     {
-        int _pageCopy = _pageCounter * 2;
-        int _currentIndex = _pageCopy + 1;
+        int pageCopy = _pageCounter * 2;
+        int currentIndex = pageCopy + 1;
         if (pageSide == PageSide.RightPage)
         {
-            _currentIndex += getNext ? 1 : 0;
-            return _allPages[_currentIndex];
+            currentIndex += getNext ? 1 : 0;
+            return _allPages[currentIndex];
         }
 
-        _pageCopy -= getNext ? 1 : 0;
-        return _allPages[_pageCopy];
+        pageCopy -= getNext ? 1 : 0;
+        return _allPages[pageCopy];
     }
 
     public void FlipPages(PageSide pageSide)
     {
-        int _pageCounterCopy = _pageCounter;
-        _pageCounterCopy += pageSide == PageSide.RightPage ? 1 : -1;
-        _pageCounter = Mathf.Clamp(_pageCounterCopy, 0, _highestValueForPageCounter);
+        int pageCounterCopy = _pageCounter;
+        pageCounterCopy += pageSide == PageSide.RightPage ? 1 : -1;
+        _pageCounter = Mathf.Clamp(pageCounterCopy, 0, _highestValueForPageCounter);
         UpdatePageGraphics(_pageCounter);
     }
 
     private void UpdatePageGraphics(int pageCounter)
     {
-        int _leftPageIndex = pageCounter * 2;
-        int _righPageIndex = _leftPageIndex + 1;
+        int leftPageIndex = pageCounter * 2;
+        int rightPageIndex = leftPageIndex + 1;
 
-        _leftPageToTurn.SetSpriteForPage(_allPages[_leftPageIndex]);
-        _rightPageToTurn.SetSpriteForPage(_allPages[_righPageIndex]);
+        _leftPageToTurn.SetSpriteForPage(_allPages[leftPageIndex]);
+        _rightPageToTurn.SetSpriteForPage(_allPages[rightPageIndex]);
 
         _leftPageToTurn.EnableCollider(pageCounter > 0);
         _rightPageToTurn.EnableCollider(pageCounter < _highestValueForPageCounter);
 
-        SetSpriteForNextPage(_leftPageIndex, false);
-        SetSpriteForNextPage(_righPageIndex, true);
+        SetSpriteForNextPage(leftPageIndex, false);
+        SetSpriteForNextPage(rightPageIndex, true);
     }
 
 
     private void SetSpriteForNextPage(int index, bool rightPage)
     {
-        int _valueToSet = 0;
+        int valueToSet = 0;
 
         if (rightPage)
         {
-            _valueToSet = index + 2;
-            if (_valueToSet > _numberOfPages - 1)
+            valueToSet = index + 2;
+            if (valueToSet > _numberOfPages - 1)
             {
-                _valueToSet = _numberOfPages - 1;
+                valueToSet = _numberOfPages - 1;
             }
 
-            _nextRightPage.sprite = _allPages[_valueToSet];
+            _nextRightPage.sprite = _allPages[valueToSet];
         }
         else
         {
-            _valueToSet = index - 2;
-            if (_valueToSet < 0)
+            valueToSet = index - 2;
+            if (valueToSet < 0)
             {
-                _valueToSet = 0;
+                valueToSet = 0;
             }
 
-            _nextLeftPage.sprite = _allPages[_valueToSet];
+            _nextLeftPage.sprite = _allPages[valueToSet];
         }
     }
 }

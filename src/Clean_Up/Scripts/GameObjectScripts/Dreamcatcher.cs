@@ -25,8 +25,8 @@ public class Dreamcatcher : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        float _yValue = transform.position.y;
-        if(_yValue >= _separationCoordinateInYaxe)
+        float yValue = transform.position.y;
+        if(yValue >= _separationCoordinateInYaxe)
         {
             transform.position = _topPosition;
         }else

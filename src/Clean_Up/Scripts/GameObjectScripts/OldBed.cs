@@ -23,16 +23,16 @@ public class OldBed : MonoBehaviour
 
     public void ChangePositionOfQuilt(QuiltType type, bool containsFuzzy)
     {
-        float _newCoordinate = 0f;
+        float newCoordinate = 0f;
         switch (type)
         {
             case QuiltType.Main:
-                _newCoordinate = containsFuzzy ? _mainQuiltYCoordinateContainFuzzy : _mainQuiltYCoordinateWithoutFuzzy;
-                _mainQuiltTransform.localPosition = new Vector3(_mainQuiltTransform.localPosition.x, _newCoordinate, _mainQuiltTransform.localPosition.z);
+                newCoordinate = containsFuzzy ? _mainQuiltYCoordinateContainFuzzy : _mainQuiltYCoordinateWithoutFuzzy;
+                _mainQuiltTransform.localPosition = new Vector3(_mainQuiltTransform.localPosition.x, newCoordinate, _mainQuiltTransform.localPosition.z);
                 break;
             case QuiltType.Second:
-                _newCoordinate = containsFuzzy ? _secondQuiltYCoordinateContainFuzzy : _secondQuiltYCoordinateWithoutFuzzy;
-                _secondQuiltTransform.localPosition = new Vector3(_secondQuiltTransform.localPosition.x, _newCoordinate, _secondQuiltTransform.localPosition.z);
+                newCoordinate = containsFuzzy ? _secondQuiltYCoordinateContainFuzzy : _secondQuiltYCoordinateWithoutFuzzy;
+                _secondQuiltTransform.localPosition = new Vector3(_secondQuiltTransform.localPosition.x, newCoordinate, _secondQuiltTransform.localPosition.z);
                 break;
             default:
                 break;

@@ -43,11 +43,11 @@ public class PageInBook : MonoBehaviour, IEndDragHandler, IDragHandler, IPointer
 
     private void FlipPageIfSwiped(float xValue)
     {
-        bool _checkSwipeDirection = xValue > 0;
-        float _swipeAbsoluteValue = Mathf.Abs(xValue);
-        if (_swipeAbsoluteValue >= _minimumDeltaValueForSwipe)
+        bool isSwipeToTheRight = xValue > 0;
+        float swipeAbsoluteValue = Mathf.Abs(xValue);
+        if (swipeAbsoluteValue >= _minimumDeltaValueForSwipe)
         {
-            if (_checkSwipeDirection)
+            if (isSwipeToTheRight)
             {
                 if (_thisPageSide == BedtimeStoryBook.PageSide.LeftPage)
                 {

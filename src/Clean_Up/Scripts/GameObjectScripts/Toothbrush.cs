@@ -52,9 +52,9 @@ public class Toothbrush : MonoBehaviour, IEndDragHandler, IBeginDragHandler, ICh
 
     public void ChangeSpriteUpdate(Fuzzy fuzzy, bool wasDropped)
     {
-        Vector3 _scale = transform.localScale;
-        _scale.x = fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(_scale.x) : Mathf.Abs(_scale.x);
-        transform.localScale = _scale;
+        Vector3 scale = transform.localScale;
+        scale.x = fuzzy.LastUsedFuzzyDirection == FuzzyDirection.Back ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
+        transform.localScale = scale;
     }
 
     public void ChangeSpriteOnRemove()

@@ -26,11 +26,11 @@ public class ToothbrushHolder : MonoBehaviour
 
     private void PlaceToothbrush(GameObject go)
     {
-        Toothbrush _toothBrush = go.GetComponent<Toothbrush>();
-        _toothBrush.PlaceToothbrushOnHolder();
+        Toothbrush toothbrush = go.GetComponent<Toothbrush>();
+        toothbrush.PlaceToothbrushOnHolder();
         GameController.Instance.PlayRandomPlaceObjectSound();
 
-        switch (_toothBrush.ToothbrushColor)
+        switch (toothbrush.ToothbrushColor)
         {
             case FuzzyColor.Red:
                 go.transform.position = this.transform.position + _redToothbrushOffsetPosition;
